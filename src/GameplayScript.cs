@@ -2,7 +2,6 @@ using EVP;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using GoogleMobileAds.Api;
 
 /// <summary>
 /// Level-wide timer, control layout and end-of-level dialogs; the static flags are reset in Start

@@ -1,7 +1,6 @@
 using EVP;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.ProceduralImage;
 
 /// <summary>
 /// Fills a progress ring while the car stays in the spot, then freezes the chosen car and hands

@@ -1,5 +1,3 @@
-using DigitalRubyShared;
-using GoogleMobileAds.Api;
 using UnityEngine;
 
 public class MainMenuAnimationScript : MonoBehaviour {
