@@ -75,8 +75,8 @@ public class BusSelectionScriptNew : MonoBehaviour {
 		}
 	}
 	void Start () {
-		if (!GameConstant.soomlaInit) {
-			GameConstant.soomlaInit = true;		
+		if (!GameConstants.soomlaInit) {
+			GameConstants.soomlaInit = true;		
 		}
 
 		// timeScale carries over between scenes, so a pause left from gameplay is cleared here.
@@ -128,8 +128,9 @@ public class BusSelectionScriptNew : MonoBehaviour {
 	void HideAllInfo(){
 		busInfo5.SetActive (false);
 		busInfo6.SetActive (false);
-
+		busInfo7.SetActive (false);
 		busInfo8.SetActive (false);
+		busInfo9.SetActive (false);
 	}
 	/// <summary>
 	/// Arrow visibility is recomputed every frame from currentBus alone.

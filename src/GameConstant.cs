@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One static flag, set true by BusSelectionScriptNew.Start and kept for the whole app run.
+/// One static flag, kept for the whole app run; BusSelectionScriptNew.Start sets GameConstants.soomlaInit.
 /// </summary>
 public class GameConstant : MonoBehaviour {
 

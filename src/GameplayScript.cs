@@ -76,13 +76,13 @@ public class GameplayScript : MonoBehaviour {
 		foreach(GameObject Btn in GameButtons){
 			Btn.SetActive (true);
 		}
-		// Here a missing Controls key counts as 2, while Start treats it as neither layout.
-		int selected = PlayerPrefs.GetInt ("Controls", 2);
+		// The same layout as Start: a missing Controls key leaves every button shown.
+		int selected = PlayerPrefs.GetInt ("Controls");
 		if (selected == 1) {
+			GameButtons [2].SetActive (false);
+		} else if (selected == 2) {
 			GameButtons [0].SetActive (false);
 			GameButtons [1].SetActive (false);
-		} else if (selected == 2) {
-			GameButtons [2].SetActive (false);
 		}
 
 	}

@@ -294,7 +294,7 @@ namespace UnityEngine {
 		}
 
 		public override string ToString () {
-			return string.Format (CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
+			return string.Format (CultureInfo.InvariantCulture, "({0}, {1}, {2})", Math.Round (x, 2) + 0.0, Math.Round (y, 2) + 0.0, Math.Round (z, 2) + 0.0);
 		}
 	}
 
