@@ -302,6 +302,10 @@ public static class Host {
 		} else if (c is Rigidbody body) {
 			Vector3 v = body.velocity;
 			text += (body.isKinematic ? " kinematic" : "") + (v.x != 0 || v.y != 0 || v.z != 0 ? " velocity " + v : "");
+		} else if (c is RigidbodyPause pause && pause.pause) {
+			text += " paused";
+		} else if (c is VehicleCameraController view) {
+			text += (view.target ? " target " + view.target.gameObject.name : "") + (view.smoothFollowSettings.followVelocity ? "" : " still");
 		} else if (c is Animator animator) {
 			text += string.Concat (animator.bools.Where (p => p.Value).Select (p => " " + p.Key));
 		}

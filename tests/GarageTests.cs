@@ -20,8 +20,10 @@ public class GarageTests : GameTest {
 
 	[Fact]
 	public void GarageBrowsesFiveBusesWithLocksPricesArrowsAndWrap () {
+		GameConstants.soomlaInit = false;
 		Load ("BusSelection", ("UserCash", 120), ("Bus3Status", 1));
 		Do ("wait 0.02");
+		Assert.True (GameConstants.soomlaInit);
 		Assert.Equal (" 120", Get<Text> ("cashText").text);
 		AssertOnScreen (5);
 		Assert.False (Shown ("leftButton"));
@@ -135,10 +137,11 @@ public class GarageTests : GameTest {
 	public void GarageCameraCirclesWhenIdleAndTurnsWithADrag () {
 		Load ("BusSelection");
 		MouseOrbitScript orbit = Script<MouseOrbitScript> ();
-		Vector3 before = orbit.transform.position;
-		Do ("wait 1");
-		Assert.NotEqual (before, orbit.transform.position);
+		Do ("wait 0.02");
 		float idle = orbit.rotation.ToEuler ().y;
+		Do ("wait 1");
+		Assert.InRange (orbit.rotation.ToEuler ().y - idle, 2, 3);
+		idle = orbit.rotation.ToEuler ().y;
 		Do ("drag 5 0");
 		Assert.True (orbit.isDrag);
 		Assert.True (Printed ("log: Drag"));

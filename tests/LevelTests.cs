@@ -212,8 +212,9 @@ public class LevelTests : GameTest {
 		Assert.True (Shown ("ParkingCamera"));
 		Assert.False (Shown ("MainCamera"));
 		Assert.False (Obj ("FinalPositionScript").transform.Find ("arrow").gameObject.activeSelf);
+		Do ("wait 1.3");
 		Assert.False (Shown ("Characters"));
-		Do ("wait 1.5");
+		Do ("wait 0.2");
 		Assert.True (Shown ("Characters"));
 		Assert.True (Get<SWS.splineMove> ("Passenger").enabled);
 		Assert.True (Get<Animator> ("Passenger").bools ["walk"]);
