@@ -213,7 +213,7 @@ public static class Host {
 				break;
 			case "enter":
 			case "exit":
-				GameObject other = Engine.objects.FirstOrDefault (go => go.name == words [2]) ?? new GameObject (words [2]) { tag = words [2] };
+				GameObject other = Engine.objects.FirstOrDefault (go => go.name == words [2] && go.tag == words [2]) ?? new GameObject (words [2]) { tag = words [2] };
 				Collider collider = other.GetComponent<Collider> () ?? other.AddComponent<BoxCollider> ();
 				Holder (words [1])?.SendMessage (words [0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", collider);
 				break;

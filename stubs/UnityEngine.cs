@@ -19,7 +19,7 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () where T : Object {
-			foreach (GameObject go in Engine.objects.ToList ()) {
+			foreach (GameObject go in Engine.objects) {
 				if (go.activeInHierarchy) {
 					foreach (Component c in go.components) {
 						if (c is T found) {
@@ -129,10 +129,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () {
 			return gameObject.GetComponent<T> ();
-		}
-
-		public T GetComponentInChildren<T> () {
-			return gameObject.GetComponentInChildren<T> ();
 		}
 	}
 
