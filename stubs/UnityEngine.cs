@@ -62,9 +62,7 @@ namespace UnityEngine {
 			activeSelf = value;
 			List<MonoBehaviour> after = Engine.ActiveScripts (this);
 			foreach (MonoBehaviour script in before.Except (after)) {
-				if (script.awoken && script.enabled) {
-					Engine.Call (script, "OnDisable");
-				}
+				Engine.Disable (script);
 			}
 			foreach (MonoBehaviour script in after.Except (before)) {
 				Engine.Wake (script);
@@ -462,26 +460,30 @@ namespace UnityEngine {
 		}
 
 		static void Unload () {
-			foreach (GameObject go in objects.ToList ()) {
-				Transform root = go.transform;
-				while (root.parent != null) {
-					root = root.parent;
-				}
-				if (!root.gameObject.kept) {
-					if (go.activeInHierarchy) {
-						foreach (MonoBehaviour script in go.components.OfType<MonoBehaviour> ().Where (s => s.awoken && s.enabled)) {
-							Call (script, "OnDisable");
-						}
-					}
-					go.destroyed = true;
-					go.components.ForEach (c => c.destroyed = true);
-				}
+			// Every active script of the dropped objects is disabled before any of them is destroyed.
+			List<GameObject> dropped = objects.Where (go => !Root (go.transform).gameObject.kept).ToList ();
+			foreach (MonoBehaviour script in Scripts ().Where (s => dropped.Contains (s.gameObject))) {
+				Disable (script);
+			}
+			foreach (GameObject go in dropped) {
+				go.destroyed = true;
+				go.components.ForEach (c => c.destroyed = true);
 			}
 			objects.RemoveAll (go => go.destroyed);
 			coroutines.RemoveAll (c => c.owner.destroyed);
 			invokes.RemoveAll (i => i.owner.destroyed);
 			pendingLoad = null;
 			loading = null;
+		}
+
+		static Transform Root (Transform t) {
+			return t.parent == null ? t : Root (t.parent);
+		}
+
+		internal static void Disable (MonoBehaviour script) {
+			if (script.awoken && script.enabled) {
+				Call (script, "OnDisable");
+			}
 		}
 
 		public static void LoadScene (string name) {
