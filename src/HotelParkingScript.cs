@@ -42,10 +42,13 @@ public class HotelParkingScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any object leaving resets the fill, not only the car.
+	/// Any object leaving resets the fill, not only the car, until the car is parked.
 	/// </summary>
 	private void OnTriggerExit(Collider other)
 	{
+		if (parkingimage.fillAmount >= 1) {
+			return;
+		}
 
 		isparkingtrue = false;
 		parkingimage.fillAmount=(0f);

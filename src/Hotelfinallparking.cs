@@ -73,6 +73,9 @@ public class Hotelfinallparking : MonoBehaviour {
 
 	private void OnTriggerExit(Collider other)
 	{
+		if (parkingimage.fillAmount >= 1) {
+			return;
+		}
 
 		// Leaving resets progress, so the car must stay inside for a full second.
 		Isfinalparking = false;

@@ -238,6 +238,9 @@ public class LevelTests : GameTest {
 		Assert.True (Shown ("parkingboypath"));
 		Assert.False (Shown ("hotelparkingpath"));
 		Assert.True (Shown ("hotelparkingobjectivedialouge"));
+		Do ("exit HotelParkingScript Player");
+		Assert.True (Shown ("parkingboypath"));
+		Assert.False (Shown ("hotelparkingpath"));
 		Do ("click HotelParkingScript.OKhotelparkingobjectivedialougeclicked");
 		ParkingboyScript boy = Script<ParkingboyScript> ();
 		Assert.True (boy.arrow.activeInHierarchy);
@@ -247,7 +250,10 @@ public class LevelTests : GameTest {
 		Do ("enter Hotelfinallparking sitcar", "wait 0.5", "exit Hotelfinallparking sitcar");
 		Assert.Equal (0, final.parkingimage.fillAmount);
 		Do ("enter Hotelfinallparking sitcar", "wait 1.1");
-		Assert.True (Obj ("Bus2").transform.eulerAngles.y > 0);
+		Do ("exit Hotelfinallparking Player");
+		float yaw = Obj ("Bus2").transform.eulerAngles.y;
+		Do ("wait 0.1");
+		Assert.True (Obj ("Bus2").transform.eulerAngles.y > yaw);
 		Assert.False (Script<VehicleCameraController> ().smoothFollowSettings.followVelocity);
 		Assert.False (Shown ("parking path"));
 		Do ("wait 5.7");
