@@ -24,7 +24,7 @@ public class ChallanPositionScript : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.GetComponent<Collider>().tag.Equals ("challan")&&challandialouge.activeInHierarchy==false) 
+		if (other.tag.Equals ("challan")&&challandialouge.activeInHierarchy==false) 
 		{
 			// Clears the stored joystick values before the joystick is hidden.
 			PlayerPrefs.SetFloat("JoyStickValX",0);

@@ -23,9 +23,9 @@ public class CheckPointScript : MonoBehaviour
 	{
 		if (other.gameObject.tag.Equals("checkpoint")) 
 		{	checkpointpath.SetActive (false);
-			x=checkpointpos.transform.position.x;
-			y=checkpointpos.transform.position.y;
-			z=checkpointpos.transform.position.z;
+			x=checkpointpos.position.x;
+			y=checkpointpos.position.y;
+			z=checkpointpos.position.z;
 
 		}
 	}

@@ -41,32 +41,32 @@ public class ExitCarScript : MonoBehaviour
 		FindObjectOfType<GameplayScript> ().HideGameButtons ();
 		
 		
-		carKinematic1.GetComponent<Rigidbody> ().isKinematic = true;
-		carKinematic2.GetComponent<Rigidbody> ().isKinematic = true;
-		carKinematic3.GetComponent<Rigidbody> ().isKinematic = true;
-		carKinematic4.GetComponent<Rigidbody> ().isKinematic = true;
+		carKinematic1.isKinematic = true;
+		carKinematic2.isKinematic = true;
+		carKinematic3.isKinematic = true;
+		carKinematic4.isKinematic = true;
 		
 		// Values outside 1 to 4 leave the player where it was.
 		int temp=PlayerPrefs.GetInt ("SelectedBus",1);
 		
 		if (temp == 1) {
-			player.transform.position = playerPos1.transform.position;
+			player.transform.position = playerPos1.position;
 		} else if (temp == 2) {
-			player.transform.position = playerPos2.transform.position;
+			player.transform.position = playerPos2.position;
 		} else if (temp == 3) {
 			
 			
-			player.transform.position = playerPos3.transform.position;
+			player.transform.position = playerPos3.position;
 		} else if (temp == 4) {
-			player.transform.position = playerPos4.transform.position;
+			player.transform.position = playerPos4.position;
 		}
 	}
 	public void CarKinematicFalse()
 	{
-		carKinematic1.GetComponent<Rigidbody> ().isKinematic = false;
-		carKinematic2.GetComponent<Rigidbody> ().isKinematic = false;
-		carKinematic3.GetComponent<Rigidbody> ().isKinematic = false;
-		carKinematic4.GetComponent<Rigidbody> ().isKinematic = false;
+		carKinematic1.isKinematic = false;
+		carKinematic2.isKinematic = false;
+		carKinematic3.isKinematic = false;
+		carKinematic4.isKinematic = false;
 	}
 	/// <summary>
 	/// The dance prompt appears one second after the fine dialog closes.
@@ -102,7 +102,7 @@ public class ExitCarScript : MonoBehaviour
 
 		// Harry is unparented first, so hiding PlayerAnimator does not hide it. FakePoliceMan then
 		// takes PlayerAnimator's position.
-		PlayerAnimator.transform.Find("Harry").gameObject.transform.parent = null;
+		PlayerAnimator.transform.Find("Harry").parent = null;
 		FakePoliceMan.SetActive (true);
 		FakePoliceMan.transform.position = PlayerAnimator.transform.position;
 		PlayerAnimator.SetActive (false);

@@ -77,14 +77,14 @@ public class FinalPositionScript : MonoBehaviour
 	public static int PassengerCount=0;
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.GetComponent<Collider>().tag.Equals ("Player")) {
+		if (other.tag.Equals ("Player")) {
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive (true);
 		}
 	}
 	void OnTriggerExit(Collider other)
 	{
-		if (other.GetComponent<Collider>().tag.Equals ("Player")) {
+		if (other.tag.Equals ("Player")) {
 			isInParkingPosition = false;
 
 			parkingImage.fillAmount = 0;

@@ -34,8 +34,8 @@ public class HotelParkingScript : MonoBehaviour {
 		// car.
 		if (other.gameObject.GetComponentInChildren<Collider> ().tag.Equals ("sitcar")) {
 
-			parkingimage.enabled = (true);
-			isparkingtrue=(true);
+			parkingimage.enabled = true;
+			isparkingtrue=true;
 
 		}
 
@@ -51,8 +51,8 @@ public class HotelParkingScript : MonoBehaviour {
 		}
 
 		isparkingtrue = false;
-		parkingimage.fillAmount=(0f);
-		parkingimage.enabled = (false);
+		parkingimage.fillAmount=0f;
+		parkingimage.enabled = false;
 		parkingimageobject.SetActive (true);
 		hotelparkingpath.SetActive (true);
 		parkingboypath.SetActive (false);
@@ -65,7 +65,7 @@ public class HotelParkingScript : MonoBehaviour {
 			 
 
 			FindObjectOfType<GameplayScript> ().HideGameButtons ();
-			parkingimage.enabled = (false);
+			parkingimage.enabled = false;
 			int selectedBus = PlayerPrefs.GetInt ("SelectedBus", 1);
 
 			// Values of SelectedBus outside 1 to 4 leave every car movable.

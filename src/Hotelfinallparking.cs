@@ -47,7 +47,7 @@ public class Hotelfinallparking : MonoBehaviour {
 			}
 			FindObjectOfType<GameplayScript> ().HideGameButtons ();
 			FindObjectOfType<VehicleCameraController> ().smoothFollowSettings.followVelocity = false;
-			parkingimage.enabled = (false);
+			parkingimage.enabled = false;
 			gameObject.transform.Find ("parking path").gameObject.SetActive (false);
 			// This block repeats every frame, so the flag keeps the completion from being
 			// scheduled more than once.
@@ -64,8 +64,8 @@ public class Hotelfinallparking : MonoBehaviour {
 	{
 		if (other.gameObject.GetComponentInChildren<Collider> ().tag.Equals ("sitcar")) {
 
-			parkingimage.enabled = (true);
-			Isfinalparking=(true);
+			parkingimage.enabled = true;
+			Isfinalparking=true;
 
 		}
 
@@ -79,8 +79,8 @@ public class Hotelfinallparking : MonoBehaviour {
 
 		// Leaving resets progress, so the car must stay inside for a full second.
 		Isfinalparking = false;
-		parkingimage.fillAmount=(0f);
-		parkingimage.enabled =(false);
+		parkingimage.fillAmount=0f;
+		parkingimage.enabled = false;
 	}
 
 	public void ShowgameComplete()

@@ -57,7 +57,7 @@ public class MouseOrbitScript : MonoBehaviour {
 			// Lerp with speed*deltaTime eases toward the goal; at 15 and 60 fps that is 25 percent
 			// per frame.
 			transform.rotation = Quaternion.Lerp (transform.rotation, rotation, lerpSpeed * Time.deltaTime);
-			transform.position = Vector3.Lerp (this.transform.position, position, lerpSpeed * Time.deltaTime);
+			transform.position = Vector3.Lerp (transform.position, position, lerpSpeed * Time.deltaTime);
 		}
 		else {
 			// Idle spin of 0.05 degrees per frame with xSpeed 250, so its speed depends on frame
@@ -70,7 +70,7 @@ public class MouseOrbitScript : MonoBehaviour {
 			position = rotation * new Vector3 (0.0f, 0.0f, -distance) + target.position;
 
 			transform.rotation = Quaternion.Lerp (transform.rotation, rotation, lerpSpeed * Time.deltaTime);
-			transform.position = Vector3.Lerp (this.transform.position, position, lerpSpeed * Time.deltaTime);
+			transform.position = Vector3.Lerp (transform.position, position, lerpSpeed * Time.deltaTime);
 		}
 		
 	}
