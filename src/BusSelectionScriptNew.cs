@@ -50,7 +50,7 @@ public class BusSelectionScriptNew : MonoBehaviour {
 	public GameObject busInfo9;
 
 	private int currentBus;
-	private int i;
+	private int videoNetwork;
 
 
 	public GameObject unlockAll;
@@ -375,8 +375,8 @@ public class BusSelectionScriptNew : MonoBehaviour {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
 	
 		// Bus 1 passes without any Status key.
-		int isBusEdited = PlayerPrefs.GetInt ("Bus" + currentBus + "Status");
-		if (isBusEdited == 1 || currentBus == 1) {
+		int hasBus = PlayerPrefs.GetInt ("Bus" + currentBus + "Status");
+		if (hasBus == 1 || currentBus == 1) {
 			// Stored as the 1-based bus number that CarPointerScript and ExitCarScript read.
 			PlayerPrefs.SetInt ("SelectedBus", currentBus);
 			currentlevel = PlayerPrefs.GetInt ("CurrentLevel");
@@ -402,13 +402,13 @@ public class BusSelectionScriptNew : MonoBehaviour {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
 	
 		WatchVideoDialog.SetActive (false);
-		// Integer Random.Range excludes the upper bound, so i is 1 or 2 and each ad network is
+		// Integer Random.Range excludes the upper bound, so videoNetwork is 1 or 2 and each ad network is
 		// picked half the time.
-		i = Random.Range (1, 3);
-		if (i == 1) {
+		videoNetwork = Random.Range (1, 3);
+		if (videoNetwork == 1) {
 			UnityAdsHelper.instance.ShowRewardedAd ();
 		}
-		if (i == 2) {
+		if (videoNetwork == 2) {
 			AdmobScript.instance.ShowVideo ();
 		}
 

@@ -8,10 +8,9 @@ public class CarPointerScript : MonoBehaviour {
 	GameObject CarsParent,SelectedCar;
 	void Start () {
 		CarsParent = GameObject.Find ("Cars");
-		int TempValue = PlayerPrefs.GetInt ("SelectedBus", 1);
+		int selectedBus = PlayerPrefs.GetInt ("SelectedBus", 1);
 		// SelectedBus is 1-based and child indices are 0-based, so bus 1 is child 0.
-		TempValue = TempValue -1;
-		SelectedCar = CarsParent.transform.GetChild (TempValue).gameObject;
+		SelectedCar = CarsParent.transform.GetChild (selectedBus - 1).gameObject;
 
 	}
 	void Update () {

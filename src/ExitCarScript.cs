@@ -47,17 +47,17 @@ public class ExitCarScript : MonoBehaviour
 		carKinematic4.isKinematic = true;
 		
 		// Values outside 1 to 4 leave the player where it was.
-		int temp=PlayerPrefs.GetInt ("SelectedBus",1);
+		int selectedBus=PlayerPrefs.GetInt ("SelectedBus",1);
 		
-		if (temp == 1) {
+		if (selectedBus == 1) {
 			player.transform.position = playerPos1.position;
-		} else if (temp == 2) {
+		} else if (selectedBus == 2) {
 			player.transform.position = playerPos2.position;
-		} else if (temp == 3) {
+		} else if (selectedBus == 3) {
 			
 			
 			player.transform.position = playerPos3.position;
-		} else if (temp == 4) {
+		} else if (selectedBus == 4) {
 			player.transform.position = playerPos4.position;
 		}
 	}

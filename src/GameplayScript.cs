@@ -47,12 +47,12 @@ public class GameplayScript : MonoBehaviour {
 			GameButtons [1].SetActive (false);
 			GameButtons [2].SetActive (true);
 		}
-		int displayNitro = PlayerPrefs.GetInt ("SelectedMode");
-		if (displayNitro == 1) {
+		int modeSelected = PlayerPrefs.GetInt ("SelectedMode");
+		if (modeSelected == 1) {
 			nitrobutton.SetActive (true);
 			// Mode 1 hides the nitro bar but keeps the button; mode 2 keeps both.
 			GameObject.Find ("nitrobar").SetActive (false);
-		} else if (displayNitro == 2) {
+		} else if (modeSelected == 2) {
 			nitrobutton.SetActive (true);
 		}
 
@@ -129,11 +129,11 @@ public class GameplayScript : MonoBehaviour {
 		completeText.SetActive (false);
 		int totalLevels = PlayerPrefs.GetInt ("totalLevels", 1);
 		int currentLevel = PlayerPrefs.GetInt ("CurrentLevel", 1);
-		int earnedMeals = PlayerPrefs.GetInt ("UserCash");
+		int userCash = PlayerPrefs.GetInt ("UserCash");
 		// Reward is 100 per level number, e.g. level 3 adds 300 to UserCash on every completion.
-		earnedMeals = earnedMeals + (100 * currentLevel);
-		RewardText.text = ((100 * currentLevel)) + "";
-		PlayerPrefs.SetInt ("UserCash", earnedMeals);
+		userCash = userCash + (100 * currentLevel);
+		RewardText.text = (100 * currentLevel) + "";
+		PlayerPrefs.SetInt ("UserCash", userCash);
 		// Only finishing the newest unlocked level unlocks another; replays give cash only.
 		if (currentLevel == totalLevels) {
 			totalLevels++;

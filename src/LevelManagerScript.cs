@@ -9,7 +9,7 @@ public class LevelManagerScript : MonoBehaviour {
 	void Start () {
 		// LevelParent and the level number are read but not used here.
 		LevelParent = GameObject.Find ("Levels");
-		int selectedLvel = PlayerPrefs.GetInt ("CurrentLevel", 1);
+		int selectedLevel = PlayerPrefs.GetInt ("CurrentLevel", 1);
 	}
 	
 	// Update is called once per frame
