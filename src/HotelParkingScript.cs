@@ -103,6 +103,6 @@ public class HotelParkingScript : MonoBehaviour {
 	{
 		FindObjectOfType<ParkingboyScript> ().arrow.SetActive (true);
 		hotelparkingobjectivedialouge.SetActive (false);
-		FindObjectOfType<ParkingboyScript> ().gameObject.GetComponent<BoxCollider> ().enabled = true;
+		FindObjectOfType<ParkingboyScript> ().GetComponent<BoxCollider> ().enabled = true;
 	}
 }

@@ -48,7 +48,7 @@ public class Hotelfinallparking : MonoBehaviour {
 			FindObjectOfType<GameplayScript> ().HideGameButtons ();
 			FindObjectOfType<VehicleCameraController> ().smoothFollowSettings.followVelocity = false;
 			parkingimage.enabled = false;
-			gameObject.transform.Find ("parking path").gameObject.SetActive (false);
+			transform.Find ("parking path").gameObject.SetActive (false);
 			// This block repeats every frame, so the flag keeps the completion from being
 			// scheduled more than once.
 			if (!isCompleteInvoked) {
