@@ -402,8 +402,8 @@ public class BusSelectionScriptNew : MonoBehaviour {
 		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
 	
 		WatchVideoDialog.SetActive (false);
-		// Integer Random.Range excludes the upper bound, so videoNetwork is 1 or 2 and each ad network is
-		// picked half the time.
+		// Integer Random.Range excludes the upper bound, so videoNetwork is 1 or 2 and each ad
+		// network is picked half the time.
 		videoNetwork = Random.Range (1, 3);
 		if (videoNetwork == 1) {
 			UnityAdsHelper.instance.ShowRewardedAd ();
